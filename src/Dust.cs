@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class Dust : MonoBehaviour
+{
+    Transform frameCounter;
+
+    public bool activated;
+
+    // Use this for initialization
+    void Start ()
+    {
+        // Needs an object tagged frame_counter carrying FrameRateController.
+        frameCounter = GameObject.FindWithTag("frame_counter").transform;
+    }
+	
+	// Update is called once per frame
+	void Update ()
+    {
+		
+	}
+
+    void OnTriggerEnter(Collider other)
+    {
+        // Each dust zone counts toward the lag total only once.
+        if (!activated)
+        {
+            activated = true;
+            transform.GetComponent<ParticleSystem>().Play();
+            frameCounter.GetComponent<FrameRateController>().SlowFrames();
+        }
+    }
+}
