@@ -76,7 +76,7 @@ public class button : MonoBehaviour {
         transform.GetComponent<MeshRenderer>().material = mats[1];
         transform.GetComponent<AudioSource>().Play();
 
-        if (myElevator.state == elevator.eState.idle) {
+        if (myElevator.state == elevator.LiftStates.CHILL) {
             myElevator.InterruptSignal(id, insideButton);
         }
     }
