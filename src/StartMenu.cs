@@ -23,9 +23,10 @@ public class StartMenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// The new-game flag is left in place, which makes the office splash reset progress.
+    /// The new-game flag is kept across the load, which makes the office splash reset progress.
     /// </summary>
     public void NewGame() {
+        DontDestroyOnLoad(GameObject.Find("New_Game_Flag"));
         // get into the main game
         SceneManager.LoadScene("office_4"); // start game at the office
     }
