@@ -256,9 +256,9 @@ public class FPSController : MonoBehaviour
     {
         if (isLocked)
         {
-            // Saves the prior state for unlocking; locking twice saves MRLOCKED and one unlock
-            // would not restore movement.
-            tempMoveState = myState;
+            // Saves the prior state for unlocking; locking again while locked keeps it, so one
+            // unlock restores movement.
+            if (myState != MoveStates.MRLOCKED) tempMoveState = myState;
             myState = MoveStates.MRLOCKED;
         }
         else
