@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, A, D, E, F, Q, S, W, X, Space, LeftShift, Escape,
+        A, D, E, F, Q, S, W, X, Space, LeftShift, Escape,
         Alpha0, Alpha1, Alpha2, Alpha3, Keypad0, Keypad1, Keypad2, Keypad3,
     }
 
@@ -56,7 +56,7 @@ namespace UnityEngine
         public static int height => 1080;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {
