@@ -24,9 +24,6 @@ public class AimedBugTests : World
         return (T)s;
     }
 
-    static T Add<T>(string name, Transform parent, params Type[] more) where T : Component =>
-        Make(name, "Untagged", parent, more.Append(typeof(T)).ToArray()).GetComponent<T>();
-
     void Aim(Component c) => Cam.LookAt(c.transform.position);
 
     static void Mouse(bool down, int frames = 1)

@@ -17,9 +17,6 @@ public partial class HubTests : World
 
     string Saved => File.ReadAllText(Path.Combine(dataPath, "pg.dat"));
 
-    static T Add<T>(string name, Transform parent = null, params Type[] more) =>
-        Make(name, "Untagged", parent, more.Append(typeof(T)).ToArray()).GetComponent<T>();
-
     static string Scene => StandIn.LoadedScene;
 
     static void Run(int n, float dt = 0.25f) => StandIn.Frames(n, dt);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -33,6 +34,10 @@ public abstract class World : IDisposable
         if (parent != null) go.transform.parent = parent;
         return go;
     }
+
+    /// <summary>An object holding T and the other components.</summary>
+    protected static T Add<T>(string name, Transform parent = null, params Type[] more) where T : Component =>
+        Make(name, "Untagged", parent, more.Append(typeof(T)).ToArray()).GetComponent<T>();
 
     /// <summary>The player: FPSController, Rigidbody, CapsuleCollider, AudioSource and a child Camera
     /// tagged MainCamera, 0.75 up.</summary>
