@@ -35,7 +35,7 @@ StandIn.Scene("office_4", () =>
     GameObject office = Make("Office", null, typeof(AudioSource), typeof(OfficeManager));
     office.tag = "office";
     OfficeManager om = office.GetComponent<OfficeManager>();
-    om.maxLevelNM = 17; om.maxLevelS = 13; om.maxLevelCK = 13;
+    om.maxLevelNM = 13; om.maxLevelS = 13; om.maxLevelCK = 12;
 
     GameObject phone = Make("Smartphone", null, typeof(Canvas), typeof(SmartPhone));
     phone.tag = "smartphone";
@@ -60,6 +60,11 @@ StandIn.Scene("office_4", () =>
     ls.g_id = "NM";
     Make("Level_preview", select.transform, typeof(Image));
     Make("Level_title", select.transform, typeof(Text));
+
+    GameObject roof = Make("Roof_access", null, typeof(BoxCollider), typeof(AudioSource), typeof(door));
+    roof.GetComponent<door>().roofAccess = true;
+    roof.GetComponent<door>().doorSounds = new[] { new AudioClip(), new AudioClip() };
+    Make("Pivot", roof.transform);
 
     Splash(null);
 });
@@ -87,7 +92,8 @@ Step($"Start_menu: New Game loads {StandIn.LoadedScene}, New_Game_Flag along: {G
 OfficeManager officeMan = GameObject.FindWithTag("office").GetComponent<OfficeManager>();
 Transform playerT = GameObject.FindWithTag("player").transform;
 StandIn.Frames(50, Dt);
-Step($"office_4: splash over, New_Game_Flag gone: {GameObject.Find("New_Game_Flag") == null}, progress saved and reset: {File.ReadAllText(Path.Combine(dataPath, "pg.dat"))}");
+Step($"office_4: splash over, New_Game_Flag gone: {GameObject.Find("New_Game_Flag") == null}, progress saved and reset: {File.ReadAllText(Path.Combine(dataPath, "pg.dat"))}, "
+    + $"TV NM locked {GameObject.Find("TV_NM").GetComponent<tv>().locked}, roof door locked {GameObject.Find("Roof_access").GetComponent<door>().locked}");
 
 Input.SetKey(KeyCode.W, true);
 StandIn.Frames(20, Dt);

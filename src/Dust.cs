@@ -21,8 +21,8 @@ public class Dust : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Each dust zone counts toward the lag total only once.
-        if (!activated)
+        // Each dust zone counts toward the lag total only once, and only while the level manager has it enabled.
+        if (!activated && enabled)
         {
             activated = true;
             transform.GetComponent<ParticleSystem>().Play();

@@ -172,6 +172,13 @@ public class OfficeManager : MonoBehaviour
 
         roofAccess = false;
 
+        // the TVs and the roof door take their locks from the values just reset
+        foreach (GameObject t in GameObject.FindGameObjectsWithTag("tv"))
+        {
+            t.GetComponent<tv>().CheckLocked();
+        }
+        GameObject.Find("Roof_access").transform.GetComponent<door>().CheckLocked();
+
         // Writing right away means an old save cannot come back on the next load.
         SaveGame(false);
     }

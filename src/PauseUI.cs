@@ -147,6 +147,7 @@ public class PauseUI : MonoBehaviour
         playerObj.transform.Find("Camera").localPosition = new Vector3(0.0f, 0.75f, 0.0f);
         playerObj.GetComponent<FPSController>().SetNormalMovement();
         Cursor.lockState = CursorLockMode.Locked;
+        paused = false;
 
         // remove equipment
         GameObject[] equip = GameObject.FindGameObjectsWithTag("equip");

@@ -187,6 +187,7 @@ public partial class HubTests : World
         Run(8, 0.5f);
         Assert.Equal((0, 0, 0, 0, false, -1), (office.latestEmail, office.highestLevelNM, office.highestLevelS, office.highestLevelCK, office.roofAccess, phone.activeEmail));
         Assert.Null(GameObject.Find("New_Game_Flag"));
+        Assert.True(tv1.locked && roof.locked);
         Assert.DoesNotMatch("[1-9]|true", Saved);
     }
 

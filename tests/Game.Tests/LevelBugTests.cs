@@ -38,6 +38,10 @@ public class LevelBugTests : World
         Assert.True(pa.isPlaying && !pb.isPlaying && leaves.isPlaying && grass.wavingGrassStrength == .5f);
         Assert.True(p.transform.position != Vector3.zero && !Reported(o));
 
+        b.enabled = false;
+        Enter(b, p);
+        Assert.Equal("FPS:30", fps.text);
+        b.enabled = true;
         Enter(b, p);
         StandIn.Frames(7, .25f);
         Assert.True(Reported(o) && fps.text == "FPS:0" && pa.isPaused);

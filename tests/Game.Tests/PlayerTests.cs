@@ -215,7 +215,7 @@ public class PlayerTests : World
 
         AssertBackInTheOffice(lm);
         Assert.Equal((Vector3.zero, Vector3.zero, Vector3.up * .75f), (p.transform.eulerAngles, cam.eulerAngles, cam.localPosition));
-        Assert.True(File.Exists(Path.Combine(dataPath, "pg.dat")));
+        Assert.True(File.Exists(Path.Combine(dataPath, "pg.dat")) && !PauseUI.paused);
     }
 
     [Fact]
