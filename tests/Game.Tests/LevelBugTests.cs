@@ -4,12 +4,9 @@ using Xunit;
 
 public class LevelBugTests : World
 {
-    static T Put<T>(string name, string tag = "Untagged", Transform parent = null, params System.Type[] more) where T : Component =>
-        Make(name, tag, parent, more).AddComponent<T>();
-
     static PauseUI Pause()
     {
-        PauseUI ui = Put<PauseUI>("Pause", "Untagged", null, typeof(Canvas));
+        PauseUI ui = Add<PauseUI>("Pause", null, typeof(Canvas));
         Press(KeyCode.Escape);
         return ui;
     }
@@ -21,12 +18,14 @@ public class LevelBugTests : World
     {
         FPSController p = Player();
         OutroUI o = Outro();
-        TerrainData grass = Put<Terrain>("Terrain").terrainData;
-        ParticleSystem leaves = Put<ParticleSystem>("Leaves");
+        TerrainData grass = Add<Terrain>("Terrain").terrainData;
+        ParticleSystem leaves = Add<ParticleSystem>("Leaves");
         Transform zones = Make("Dust_Zones").transform;
-        Dust a = Put<Dust>("A", "Untagged", zones, typeof(ParticleSystem)), b = Put<Dust>("B", "Untagged", zones, typeof(ParticleSystem));
+        Dust a = Add<Dust>("A", zones, typeof(ParticleSystem)), b = Add<Dust>("B", zones, typeof(ParticleSystem));
         ParticleSystem pa = a.GetComponent<ParticleSystem>(), pb = b.GetComponent<ParticleSystem>();
-        Text fps = Put<FrameRateController>("FPS", "frame_counter", null, typeof(Text)).GetComponent<Text>();
+        FrameRateController counter = Add<FrameRateController>("FPS", null, typeof(Text));
+        counter.tag = "frame_counter";
+        Text fps = counter.GetComponent<Text>();
         StandIn.Frame();
         Input.SetKey(KeyCode.W, true);
         Enter(a, p);
@@ -54,15 +53,15 @@ public class LevelBugTests : World
     {
         FPSController p = Player();
         OutroUI o = Outro();
-        var lev = Put<LevitateGlitch>("Levitator").transform;
+        var lev = Add<LevitateGlitch>("Levitator").transform;
         var arches = new ArchSensor[5];
-        for (int i = 0; i < 5; i++) (arches[i] = Put<ArchSensor>("Arch")).levitator = lev;
-        CaveDoor cave = Put<CaveDoor>("Cave", "Untagged", null, typeof(Animator));
-        DoorSensor d1 = Put<DoorSensor>("D1"), d2 = Put<DoorSensor>("D2");
+        for (int i = 0; i < 5; i++) (arches[i] = Add<ArchSensor>("Arch")).levitator = lev;
+        CaveDoor cave = Add<CaveDoor>("Cave", null, typeof(Animator));
+        DoorSensor d1 = Add<DoorSensor>("D1"), d2 = Add<DoorSensor>("D2");
         d1.caveDoor = d2.caveDoor = cave.transform;
-        TunnelDoor tunnel = Put<TunnelDoor>("Tunnel", "Untagged", null, typeof(Animator));
+        TunnelDoor tunnel = Add<TunnelDoor>("Tunnel", null, typeof(Animator));
         tunnel.maxGold = 2;
-        GoldBar g1 = Put<GoldBar>("Gold"), g2 = Put<GoldBar>("Gold");
+        GoldBar g1 = Add<GoldBar>("Gold"), g2 = Add<GoldBar>("Gold");
         g1.tunnelDoor = g2.tunnelDoor = tunnel.transform;
         StandIn.Frame();
 
@@ -86,7 +85,7 @@ public class LevelBugTests : World
         Assert.Equal(new[] { "open_sesame" }, tunnel.GetComponent<Animator>().triggers);
 
         p.transform.eulerAngles = new Vector3(0, 90, 0);
-        Enter(Put<CavernFloor>("Floor"), p);
+        Enter(Add<CavernFloor>("Floor"), p);
         Assert.Equal(new Vector3(0, 0, -22.2f), p.transform.position);
         Assert.Equal(Vector3.zero, p.transform.eulerAngles);
     }
@@ -97,15 +96,15 @@ public class LevelBugTests : World
         FPSController p = Player();
         p.turnSpeed = 1;
         OutroUI o = Outro();
-        Boat boat = Put<Boat>("Boat");
+        Boat boat = Add<Boat>("Boat");
         boat.boatSpeed = 2;
-        Transform flat = Put<BoatS>("BoatS").transform;
-        LightBoat light = Put<LightBoat>("LightBoat");
+        Transform flat = Add<BoatS>("BoatS").transform;
+        LightBoat light = Add<LightBoat>("LightBoat");
         light.decayTime = 1;
         for (int i = 0; i < 3; i++) Make("Piece", "Untagged", light.transform);
-        LakeGlitch lake = Put<LakeGlitch>("Lake");
-        NightGlitch night = Put<NightGlitch>("Night");
-        Light l = Put<Light>("Night_light");
+        LakeGlitch lake = Add<LakeGlitch>("Lake");
+        NightGlitch night = Add<NightGlitch>("Night");
+        Light l = Add<Light>("Night_light");
         Input.SetAxis("Mouse X", 30);
         StandIn.Frames(8, .25f);
         Assert.Equal((new Vector3(-4, 0, 0), new Vector3(270, 30, 0)), (boat.transform.position, flat.eulerAngles));
@@ -143,18 +142,18 @@ public class LevelBugTests : World
         FPSController p = Player();
         p.turnSpeed = 1;
         OutroUI o = Outro();
-        Image output = Put<Image>("Output");
+        Image output = Add<Image>("Output");
         output.color = Color.black;
-        Crafting craft = Put<Crafting>("Craft");
-        (craft.output, craft.button, craft.batSprite) = (output, Put<Button>("Craft_Button").transform, new Sprite());
-        EquipEnhancement equip = Put<EquipEnhancement>("Equip");
-        Text stats = Put<Text>("Stats", "Untagged", equip.transform);
-        Button enhance = Put<Button>("Enhance_Button", "Untagged", equip.transform);
-        Text label = Put<Text>("Label", "Untagged", enhance.transform);
-        Put<DialoguePanel>("Dialogue_canvas");
-        Canvas corrupt = Put<Canvas>("Dialogue_canvas_corrupt");
+        Crafting craft = Add<Crafting>("Craft");
+        (craft.output, craft.button, craft.batSprite) = (output, Add<Button>("Craft_Button").transform, new Sprite());
+        EquipEnhancement equip = Add<EquipEnhancement>("Equip");
+        Text stats = Add<Text>("Stats", equip.transform);
+        Button enhance = Add<Button>("Enhance_Button", equip.transform);
+        Text label = Add<Text>("Label", enhance.transform);
+        Add<DialoguePanel>("Dialogue_canvas");
+        Canvas corrupt = Add<Canvas>("Dialogue_canvas_corrupt");
         Make("Camp_fire_6").transform.position = new Vector3(0, .75f, 6);
-        RockPanel rock = Put<RockPanel>("Rock_info_panel", "Untagged", null, typeof(Canvas));
+        RockPanel rock = Add<RockPanel>("Rock_info_panel", null, typeof(Canvas));
         (rock.rayLength, rock.buttonRadius, rock.range) = (2, 1, 10);
         Canvas panel = rock.GetComponent<Canvas>();
         corrupt.enabled = panel.enabled = false;
@@ -196,9 +195,11 @@ public class LevelBugTests : World
     {
         Player();
         OutroUI o = Outro();
-        ElderWalk w1 = Put<ElderWalk>("Elder", "walker", null, typeof(BoxCollider)), w2 = Object.Instantiate(w1);
+        ElderWalk w1 = Add<ElderWalk>("Elder", null, typeof(BoxCollider));
+        w1.tag = "walker";
+        ElderWalk w2 = Object.Instantiate(w1);
         (w1.walkSpeed, w1.direction) = (2, Vector3.forward);
-        VanishBox box = Put<VanishBox>("Box");
+        VanishBox box = Add<VanishBox>("Box");
         StandIn.Frames(4, .25f);
         Assert.Equal(Vector3.zero, w1.transform.position);
         w1.started = true;
