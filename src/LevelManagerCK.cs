@@ -58,9 +58,10 @@ public class LevelManagerCK : MonoBehaviour
         }
         else
         {
-            // Destroy waits until the end of the frame, so this duplicate's Start still runs
-            // unless the object is already gone.
+            // Destroy waits until the end of the frame, so this duplicate is disabled too: its
+            // Start never runs.
             Destroy(transform.gameObject);
+            enabled = false;
         }
     }
 

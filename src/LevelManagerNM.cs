@@ -70,7 +70,8 @@ public class LevelManagerNM : MonoBehaviour {
     void Awake()
     {
         // The first instance keeps itself. Any later copy, for example one placed in a reloaded
-        // scene, destroys itself so the player is never driven twice.
+        // scene, destroys itself so the player is never driven twice. Destroy waits until the end
+        // of the frame, so the copy is disabled too: its Start never runs.
         if (!created)
         {
             created = true;
@@ -78,6 +79,7 @@ public class LevelManagerNM : MonoBehaviour {
         else
         {
             Destroy(gameObject);
+            enabled = false;
         }
     }
 

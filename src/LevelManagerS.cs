@@ -57,9 +57,10 @@ public class LevelManagerS : MonoBehaviour {
 		if(!created){
 			created = true;}
 		else{
-			// Destroy only takes effect at the end of the frame, so this copy's Start still runs
-			// this frame unless that is prevented another way.
+			// Destroy only takes effect at the end of the frame, so this copy is disabled too:
+			// its Start never runs.
 			Destroy(transform.gameObject);   //destroy other copies of the GameManager that show up in new levels
+			enabled = false;
 		}
 	}
 

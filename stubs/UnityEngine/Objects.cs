@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         string objectName;
         internal bool destroyed; // the Destroy has taken effect
-        internal bool doomed;    // Destroy was called; it takes effect at the end of the frame
 
         public virtual string name { get => objectName; set => objectName = value; }
 
@@ -28,7 +27,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (!obj) return;
-            obj.doomed = true;
             StandIn.destroyQueue.Add(obj);
         }
 

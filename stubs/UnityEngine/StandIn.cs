@@ -91,13 +91,8 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Scripts() => All().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
-        static bool Runs(MonoBehaviour mb)
-        {
-            if (mb.destroyed || mb.doomed || !mb.enabled || !mb.gameObject.activeInHierarchy) return false;
-            for (Transform t = mb.transform; t != null; t = t.parent)
-                if (t.gameObject.doomed) return false;
-            return true;
-        }
+        // As in Unity, a script whose Destroy waits for the end of the frame still starts and updates.
+        static bool Runs(MonoBehaviour mb) => !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
 
         static void FlushAwake()
         {
@@ -178,7 +173,6 @@ namespace UnityEngine
             {
                 var k = (Component)c.Copy();
                 k.gameObject = go;
-                k.doomed = false;
                 go.components.Add(k);
                 map[c] = k;
             }

@@ -186,6 +186,7 @@ public class LevelManagerTests : World
             Assert.Equal((i, i), (office.selectedLevel, Highest(world)));
             Check(world == "NM" && i == 13 ? rows[i] with { held = "equip16 equip17" } : rows[i]);
             extra(rows[i].n);
+            if (i == 2) Object.Instantiate(man); // a copy, as a scene could hold: it must not start a level
         }
         man.SendMessage("TriggerNextLevel");
         StandIn.Frame();
