@@ -453,11 +453,12 @@ public class LevelManagerNM : MonoBehaviour {
             {
                 b.transform.GetComponent<Box>().enabled = false;
             }
-            // Lowers the fog density for level 11 and every later level in the Plantation scene.
-            RenderSettings.fogDensity = 0.01f;
             Destroy(GameObject.FindWithTag("intro").gameObject);
             Destroy(GameObject.FindWithTag("outro").gameObject);
         }
+        // Lowers the fog density for level 11 and every later level in the Plantation scene. Those
+        // later levels lower it themselves when started directly.
+        RenderSettings.fogDensity = 0.01f;
         Instantiate(introUI[11]);
         Instantiate(outroUI[11]);
 
@@ -493,6 +494,7 @@ public class LevelManagerNM : MonoBehaviour {
                 dust.transform.GetComponent<Dust>().enabled = false;
             }
         }
+        if (!inSequence) RenderSettings.fogDensity = 0.01f;
         GameObject[] torches = GameObject.FindGameObjectsWithTag("torch");
         foreach (GameObject t in torches)
         {
@@ -536,6 +538,7 @@ public class LevelManagerNM : MonoBehaviour {
                 t.transform.GetComponent<Torch>().enabled = false;
             }
         }
+        if (!inSequence) RenderSettings.fogDensity = 0.01f;
         Instantiate(introUI[13]);
         Instantiate(outroUI[13]);
 
@@ -568,6 +571,7 @@ public class LevelManagerNM : MonoBehaviour {
             Destroy(GameObject.FindWithTag("outro").gameObject);
             Destroy(GameObject.FindWithTag("equip").gameObject);
         }
+        if (!inSequence) RenderSettings.fogDensity = 0.01f;
         Instantiate(introUI[16]);
         Instantiate(outroUI[16]);
 
@@ -592,7 +596,9 @@ public class LevelManagerNM : MonoBehaviour {
         {
             Destroy(GameObject.FindWithTag("intro").gameObject);
             Destroy(GameObject.FindWithTag("outro").gameObject);
+            Destroy(GameObject.FindWithTag("equip").gameObject);
         }
+        if (!inSequence) RenderSettings.fogDensity = 0.01f;
         // The final level has no outro screen.
         Instantiate(introUI[17]);
 

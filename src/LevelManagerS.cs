@@ -287,9 +287,9 @@ public class LevelManagerS : MonoBehaviour {
 		Instantiate(introUI[4]);
 		Instantiate(outroUI[4]);
 
-		// This one is created without a parent, so its world rotation is set here rather than a
-		// local rotation under the player.
-		Transform equip = Instantiate(equips[0]).transform;
+		// Poses the mouse that StartLevel4 put under the player rather than making a second one.
+		// Its rotation is set in world space, its position under the player.
+		Transform equip = GameObject.FindWithTag("equip").transform;
 		equip.eulerAngles = new Vector3(0,-90,0);
 		equip.localPosition = new Vector3(0,-1,0.5f);
 

@@ -184,7 +184,7 @@ public class LevelManagerTests : World
         {
             if (i > 0) Advance();
             Assert.Equal((i, i), (office.selectedLevel, Highest(world)));
-            Check(world == "NM" && i == 13 ? rows[i] with { held = "equip16 equip17" } : rows[i]);
+            Check(rows[i]);
             extra(rows[i].n);
             if (i == 2) Object.Instantiate(man); // a copy, as a scene could hold: it must not start a level
         }
@@ -228,7 +228,11 @@ public class LevelManagerTests : World
         if (n == 2)
             Assert.Equal((man.GetComponent<LevelManagerS>().darkSky, true, false),
                 (RenderSettings.skybox, GameObject.Find("Night_light").GetComponent<Light>().enabled, GameObject.Find("Day_light").GetComponent<Light>().enabled));
-        if (n == 4) Assert.Same(man, Assert.Single(GameObject.FindGameObjectsWithTag("level_manager")));
+        if (n == 4)
+        {
+            Assert.Same(man, Assert.Single(GameObject.FindGameObjectsWithTag("level_manager")));
+            Assert.Same(player.transform, Assert.Single(GameObject.FindGameObjectsWithTag("equip")).transform.parent);
+        }
         if (n == 7) Assert.True(GameObject.Find("Dialogue_canvas").GetComponent<DialoguePanel>().enabled);
         if (n == 9) Assert.True(Get<ElderWalk>("walker").started);
         if (n == 10)
@@ -252,6 +256,7 @@ public class LevelManagerTests : World
     {
         Enter(world, k);
         Check(Rows[world][k]);
+        if (world == "NM" && k >= 9) Assert.Equal(.01f, RenderSettings.fogDensity); // the Plantation scene's fog is .05
     }
 
     [Fact]
