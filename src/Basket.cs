@@ -44,9 +44,8 @@ public class Basket : MonoBehaviour {
             apples++;
             appleText.text = "Apples: " + apples;
 
-            // Fires on every apple from ten on, so the font shrinks again and the find is reported
-            // again each time.
-            if (apples >= 10) {
+            // Fires on the tenth apple only, so the font shrinks and the find is reported once.
+            if (apples == 10) {
                 //wake up apple swarm
                 transform.Find("Apple_Swarm").transform.GetComponent<AppleSwarm>().Awaken();
                 appleText.text = "Apples: Undead";

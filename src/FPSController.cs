@@ -187,8 +187,8 @@ public class FPSController : MonoBehaviour
     void MovePlayer()
     {
         //use quaternions to rotate the movement vector, and move the player based on it.
-        //apply camera rotation to player
-        transform.position += Quaternion.Euler(camTransform.eulerAngles) * movement;
+        //apply the camera's yaw to the movement, so the player walks flat whatever the pitch
+        transform.position += Quaternion.Euler(0f, camTransform.eulerAngles.y, 0f) * movement;
         // On the boat the current drifts the player per second and height is pinned to where the
         // boat locked it.
         if (myState == MoveStates.ONBOAT)

@@ -42,8 +42,8 @@ public class chair : MonoBehaviour {
         }
 
         void Roll() {
-            //rolls to the target
-            if (Mathf.Abs(targetX - transform.position.x) > 0.05f) {
+            //rolls to the target, and stops once a step has carried it past
+            if (Mathf.Abs(targetX - transform.position.x) > 0.05f && (targetX - transform.position.x) * velX > 0) {
                 transform.position += Vector3.right * velX * Time.deltaTime * rollSpeed;
             } else {
                 // Starts a new wait, after which a new target is chosen.

@@ -71,6 +71,9 @@ public class AimedBugTests : World
         }
         Assert.True(swarm.isPlaying && Reported(outro));
         Assert.Equal(("Apples: Undead", 20), (text.text, text.fontSize));
+        (Chime.isPlaying, hand.hasApple) = (false, true);
+        Click();
+        Assert.Equal((20, false), (text.fontSize, Chime.isPlaying));
         StandIn.Frame();
         Assert.Equal((player.transform.position - swarm.transform.position).normalized, swarm.transform.rotation * Vector3.forward);
     }

@@ -84,6 +84,11 @@ public partial class HubTests
         Assert.Equal((x, false), (c.transform.position.x, audio.isPlaying));
         Run(1);
         Assert.True(audio.isPlaying);
+        c.rollSpeed = 3; // each step covers 3/4 of the way, so the second one passes the target
+        Run(3);
+        x = c.transform.position.x;
+        Run(2);
+        Assert.Equal(x, c.transform.position.x);
     }
 
     [Fact]

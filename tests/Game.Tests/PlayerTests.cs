@@ -47,6 +47,7 @@ public class PlayerTests : World
         Ready();
         StandIn.Frame();
         Mouse("Mouse X", 18);
+        Mouse("Mouse Y", 4);
         var heard = new List<AudioClip>();
         Input.SetKey(KeyCode.W, true);
         for (int i = 0; i < 10; i++) { audio.isPlaying = false; StandIn.Frame(.1f); if (audio.isPlaying) heard.Add(audio.clip); }
