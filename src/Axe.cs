@@ -9,6 +9,7 @@ public class Axe : MonoBehaviour {
         /// </summary>
         Animator anim8r;
         public bool chopped;
+        bool leftIdle;
 
     /*** BuiltIns ***/
         void Start() {
@@ -34,9 +35,12 @@ public class Axe : MonoBehaviour {
         }
     /*** User-defined ***/
         void WaitForEndChop() {
-            // The chop ends when layer 0 is back in a state named "Idle"; renaming that state
-            // leaves chopping stuck.
-            if (anim8r.GetCurrentAnimatorStateInfo(0).IsName("Idle")) {
+            // The chop ends when layer 0, having left the state named "Idle" for the chop, is back
+            // in it; renaming that state leaves chopping stuck.
+            if (!anim8r.GetCurrentAnimatorStateInfo(0).IsName("Idle")) {
+                leftIdle = true;
+            } else if (leftIdle) {
+                leftIdle = false;
                 chopping = false;
                 chopped = true;
             }

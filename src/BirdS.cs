@@ -13,6 +13,7 @@ public class BirdS : MonoBehaviour {
 
         Animator anim8r;
         bool animPaused;
+        bool defected;
 
         public float rayLength;
         public float buttonRadius;
@@ -42,9 +43,9 @@ public class BirdS : MonoBehaviour {
                 animPaused = false;
                 anim8r.SetTrigger("resume");
             }
-            // Clicking on the bird while the button is held can call Defect each frame and report
-            // the find many times.
-            if (!animPaused && Input.GetMouseButton(0) && Alligned()) {
+            // Clicking on the bird calls Defect once; holding the button does not report the find
+            // again.
+            if (!animPaused && !defected && Input.GetMouseButton(0) && Alligned()) {
                 Defect();
             }
         }
@@ -71,7 +72,7 @@ public class BirdS : MonoBehaviour {
         }
 
         void Fly() {
-            // Moves in a straight line with no arrival check, so the bird flies past the perch.
+            // Moves in a straight line; the perch's trigger (Perch) sets onPerch on arrival.
             transform.position += velocityUnit * Time.deltaTime * speed;
         }
         
@@ -100,6 +101,7 @@ public class BirdS : MonoBehaviour {
         }
 
         void Defect() {
+            defected = true;
             //disables path implementation basically, switches to constant gravity
             Rigidbody rb = transform.GetComponent<Rigidbody>();
             rb.useGravity = true;

@@ -54,17 +54,17 @@ public class GoldNugget : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Once Found, entering and leaving the trigger change nothing, so the destroy check goes on.
+    /// </summary>
     private void OnTriggerEnter(Collider player)
     {
-        SetToYellow();
+        if (myState != DetectedStatus.FOUND) SetToYellow();
     }
 
-    /// <summary>
-    /// Leaving the trigger resets to Green even after Found, which stops the destroy check.
-    /// </summary>
     private void OnTriggerExit(Collider player)
     {
-        SetToGreen();
+        if (myState != DetectedStatus.FOUND) SetToGreen();
     }
 
     private void SetToGreen()

@@ -17,10 +17,12 @@ public class IglooGlitch : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // The object is destroyed at the end of the frame, so the material line below still runs
-        // on it.
+        // The object is destroyed at the end of the frame, so the material lines below still run
+        // on it. materials returns a copy, which is written back.
         GameObject.FindWithTag("outro").transform.GetComponent<OutroUI>().NotifyBugFound();
         Destroy(transform.gameObject);
-        transform.GetComponent<MeshRenderer>().materials[1] = glitchMat;
+        Material[] mats = transform.GetComponent<MeshRenderer>().materials;
+        mats[1] = glitchMat;
+        transform.GetComponent<MeshRenderer>().materials = mats;
     }
 }

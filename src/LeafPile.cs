@@ -17,10 +17,9 @@ public class LeafPile : MonoBehaviour
 
     public bool Shrink()
     {
-        // Per-frame factor with frame-rate compensation: at 60 fps (deltaTime about 0.0167) the
-        // multiplier is 1. At 30 fps it is about 0.51, so the shrink is stronger. Values above 1
-        // are capped.
-        transform.localScale *= shrinkRate * Mathf.Min(1f, 0.017f/ Time.deltaTime) ;
+        // shrinkRate is the factor per 0.017 seconds, so it is raised to the frame's share of that:
+        // at 30 fps each frame shrinks by about shrinkRate squared, and the speed holds at any rate.
+        transform.localScale *= Mathf.Pow(shrinkRate, Time.deltaTime / 0.017f);
 
         // Returns true on the call that destroys the pile, so callers can stop shrinking it.
         if(transform.localScale.x < 0.05)

@@ -118,9 +118,9 @@ public class Vacuum : MonoBehaviour {
 	void PullCow(){
 		targetCow.LookAt(transform.position);
 		targetCow.Translate(Vector3.forward * Time.deltaTime * cowSpeed);
-		// The factor caps at 1. At 60 fps (dt 0.0167) it is 1. At 30 fps (dt 0.033) it is about
-		// 0.52, so each frame shrinks the cow harder.
-		targetCow.localScale *= shrinkRate * Mathf.Min(1, 0.017f/Time.deltaTime);		// local scale should shrink according to time passed as well
+		// shrinkRate is the factor per 0.017 seconds, raised to the frame's share of that, so the
+		// cow shrinks at the same speed at any frame rate.
+		targetCow.localScale *= Mathf.Pow(shrinkRate, Time.deltaTime/0.017f);		// local scale should shrink according to time passed as well
 		
 		// sqrMagnitude below 1 means the cow is within 1 unit of the vacuum.
 		if ((targetCow.position-this.transform.position).sqrMagnitude < 1f){		// arbitrary magnitude, should be close to collider size

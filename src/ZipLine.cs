@@ -22,6 +22,8 @@ public class ZipLine : MonoBehaviour {
 	}
 
 	private void OnTriggerEnter(Collider other) {
+		// Trigger messages reach a disabled script too, so an end that has fired ignores them.
+		if (!enabled) return;
 		if (isStart){
 			StartZipLine();
 		}

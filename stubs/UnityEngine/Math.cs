@@ -171,7 +171,7 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / (float)Math.PI;
 
         public static float Abs(float f) => Math.Abs(f);
-        public static float Min(float a, float b) => Math.Min(a, b);
+        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
     }

@@ -102,7 +102,11 @@ public class AimedBugTests : World
         Assert.True(fx.transform.parent == null && fx.isPlaying);
         Assert.Equal(new[] { "found" }, nugget.GetComponent<Animator>().triggers);
         Assert.Equal(("Status:\nGreen", Color.green), (status.text, status.color));
+        Exit(nugget, player);
+        Enter(nugget, player);
         StandIn.Frame();
+        Click();
+        Assert.Equal(("Status:\nGreen", 1), (status.text, nugget.GetComponent<Animator>().triggers.Count));
         Assert.True(nugget != null);
         nugget.GetComponent<Animator>().Play("Done");
         StandIn.Frame();
@@ -133,9 +137,11 @@ public class AimedBugTests : World
         Assert.True(oddTree.enabled);
         Aim(odd);
         Click();
+        axe.GetComponent<Animator>().Play("Idle");
+        StandIn.Frames(2); // the click, then a frame before the chop leaves Idle
+        Assert.True(!axe.chopped && axe.GetComponent<Animator>().triggers.SequenceEqual(new[] { "chop" }));
         axe.GetComponent<Animator>().Play("Chop");
         StandIn.Frame();
-        Assert.True(!axe.chopped && axe.GetComponent<Animator>().triggers.SequenceEqual(new[] { "chop" }));
         axe.GetComponent<Animator>().Play("Idle");
         StandIn.Frame();
         Assert.True(axe.chopped && plain.GetComponent<ParticleSystem>().isPlaying && !tree.enabled);
@@ -174,7 +180,7 @@ public class AimedBugTests : World
         Aim(first);
         Mouse(true);
         ParticleSystem leaves = first.transform.Find("Leaf_Particles").GetComponent<ParticleSystem>();
-        Assert.True(first.transform.localScale == Vector3.one * 0.5f && leaves.isPlaying);
+        Assert.True(first.transform.localScale == Vector3.one * Mathf.Pow(0.5f, 1 / 60f / 0.017f) && leaves.isPlaying);
         Assert.Equal((vac.transform.position - leaves.transform.position).normalized, leaves.transform.rotation * Vector3.forward);
         StandIn.Frames(3);
         Assert.True(first != null && fill.text == null);
@@ -320,8 +326,9 @@ public class AimedBugTests : World
         StandIn.Frame();
         Assert.Equal(new[] { "pause", "resume" }, bird.GetComponent<Animator>().triggers);
         Assert.True(Reported(outro) && Physics.gravity == Vector3.up * 10 && bird.GetComponent<Rigidbody>().constraints == RigidbodyConstraints.None);
+        Chime.isPlaying = false;
         StandIn.Frame();
-        Assert.Equal(stop + heading * 0.1f, bird.transform.position);
+        Assert.True(stop + heading * 0.1f == bird.transform.position && !Chime.isPlaying);
     }
 
     [Fact]
