@@ -148,6 +148,8 @@ public class PauseUI : MonoBehaviour
         playerObj.GetComponent<FPSController>().SetNormalMovement();
         Cursor.lockState = CursorLockMode.Locked;
         paused = false;
+        // Gravity is global and outlives the scene: a level's glitch (BirdS) may have turned it.
+        Physics.gravity = new Vector3(0, -9.81f, 0);
 
         // remove equipment
         GameObject[] equip = GameObject.FindGameObjectsWithTag("equip");

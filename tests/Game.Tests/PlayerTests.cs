@@ -211,10 +211,12 @@ public class PlayerTests : World
         cam.eulerAngles = new Vector3(10, 40, 0);
         cam.localPosition = Vector3.zero;
         Press(KeyCode.Escape);
+        Physics.gravity = Vector3.up * 10;
         ui.SaveAndExit();
         StandIn.Frame();
 
         AssertBackInTheOffice(lm);
+        Assert.Equal((new Vector3(0, -9.81f, 0), false), (Physics.gravity, rb.isKinematic));
         Assert.Equal((Vector3.zero, Vector3.zero, Vector3.up * .75f), (p.transform.eulerAngles, cam.eulerAngles, cam.localPosition));
         Assert.True(File.Exists(Path.Combine(dataPath, "pg.dat")) && !PauseUI.paused);
     }
