@@ -45,9 +45,9 @@ public class Vacuum : MonoBehaviour {
 					// Piles are looked up again on every press because finished ones may no longer
 					// be in the scene.
 					leafPiles = GameObject.FindGameObjectsWithTag("leaf_pile");
-					Transform FindIt = FindLeafPile();
-					if (FindIt != null){
-						ShrinkPile(FindIt);
+					Transform foundPile = FindLeafPile();
+					if (foundPile != null){
+						ShrinkPile(foundPile);
 					}
 				}
 				

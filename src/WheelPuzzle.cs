@@ -32,8 +32,8 @@ public class WheelPuzzle : MonoBehaviour {
 
 	void Spin(){
 		// Turns degreesPerSec around world Y while rising verticalSpeed units per second.
-		Vector3 camPos = new Vector3(0, degreesPerSec * Time.deltaTime, 0);
-		transform.Rotate(camPos, Space.World);
+		Vector3 rotation = new Vector3(0, degreesPerSec * Time.deltaTime, 0);
+		transform.Rotate(rotation, Space.World);
 		transform.position += Vector3.up * verticalSpeed*Time.deltaTime;
 	}
 }

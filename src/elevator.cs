@@ -188,9 +188,9 @@ public class elevator : MonoBehaviour
 
     void ClearCallButtons()
     {
-        foreach (button id in callButtons)
+        foreach (button callButton in callButtons)
         {
-            id.ResetButton();
+            callButton.ResetButton();
         }
     }
 }
