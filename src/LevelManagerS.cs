@@ -424,7 +424,7 @@ public class LevelManagerS : MonoBehaviour {
 		player.GetComponent<Rigidbody>().isKinematic = true;
 		// Attached to the Camera so that it becomes Camera child 0, which is what StartLevel11
 		// destroys as the flashlight.
-		Transform equip = Instantiate(equips[10],player.Find("Camera")).transform;
+		Instantiate(equips[10],player.Find("Camera"));
 
 		/* start amusing birds */
 

@@ -55,8 +55,7 @@ public class ScreenCap : MonoBehaviour {
         string filename = "foo";
         Debug.Log(string.Format("Took screenshot to: {0}", filename));
 
-        Sprite tempSprite = Sprite.Create(_screenShot, new Rect(0.0f, 0.0f, resWidth, resHeight), new Vector2(0.0f, 0.0f));
-        target.sprite = tempSprite;
+        target.sprite = Sprite.Create(_screenShot, new Rect(0.0f, 0.0f, resWidth, resHeight), new Vector2(0.0f, 0.0f));
 
     }
 }

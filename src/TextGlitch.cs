@@ -26,7 +26,7 @@ public class TextGlitch : MonoBehaviour {
 				glitched = true;
 				// With int arguments Random.Range excludes the maximum, so this gives 3 to 5
 				// strobes.
-				strobeCount = (int)Random.Range(3, 6);
+				strobeCount = Random.Range(3, 6);
 				strobe = 0;
 				strobeToggle = false;
 			}
